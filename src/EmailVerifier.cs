@@ -37,6 +37,7 @@ namespace EmailVerifyComponent
             _PrimaryDNS = "192.168.1.1";
             Proxy = new Server();
             _SecondaryDNS = "192.168.1.1";
+            _Tasks = new Engine.SMTP.SMTPTasks();
             _Timeout = 60;
 
             // A failure here is reported through ExMgr and then swallowed. The object is still
@@ -48,7 +49,7 @@ namespace EmailVerifyComponent
                 this.DirectMailer.SendingType = Engine.SMTP.SendingType.Socks5Mode; 
                 this.DirectMailer.ThreadsCount = _MaxThreadsCount;
                 // Timeout is held in seconds and the mailer takes milliseconds, so the default 60
-                // becomes 60000. The conversion is done only here.
+                // becomes 60000. The Timeout setter converts the same way.
                 this.DirectMailer.Timeout = _Timeout * 1000;
 
                 Engine.SMTP.ServersList servers = new Engine.SMTP.ServersList();
@@ -102,6 +103,8 @@ namespace EmailVerifyComponent
                 smtpTask.SetStatus("", "");
                 smtpTask.From = this._MailFROM;
                 smtpTask.DomainForHELO = this._DomainForHELO;
+                smtpTask.PrimaryDNS = this._PrimaryDNS;
+                smtpTask.SecondaryDNS = this._SecondaryDNS;
                 smtpTask.Rcpt = EmailAddress;
                 smtpTask.Message = "";
 
@@ -127,7 +130,7 @@ namespace EmailVerifyComponent
 
         /// <summary>
         /// Runs the check on the calling thread instead of through the mailer queue, but with the
-        /// mailer's proxy list. Returns null when an exception is reported.
+        /// mailer's proxy list and timeout. Returns null when an exception is reported.
         /// </summary>
         public IResult Verify(string EmailAddress)
         {
@@ -151,6 +154,8 @@ namespace EmailVerifyComponent
 
                 task.From = this._MailFROM;
                 task.DomainForHELO = this._DomainForHELO;
+                task.PrimaryDNS = this._PrimaryDNS;
+                task.SecondaryDNS = this._SecondaryDNS;
                 task.Rcpt = EmailAddress;
                 task.Message = "";
 
@@ -165,6 +170,7 @@ namespace EmailVerifyComponent
                     tsk.SendingMode = Engine.SMTP.TaskSendingMode.ProxyChain;
 
                 sender.Socks5List = this.DirectMailer.Socks5List;
+                sender.Timeout = this.DirectMailer.Timeout;
                 sender.smtpTask = tsk;
                 tsk.Sender = sender;
 
@@ -195,7 +201,11 @@ namespace EmailVerifyComponent
         public int MaxThreadsCount
         {
             get { return _MaxThreadsCount; }
-            set { _MaxThreadsCount = value; }
+            set
+            {
+                _MaxThreadsCount = value;
+                DirectMailer.ThreadsCount = value;
+            }
         }
 
         public string PrimaryDNS
@@ -246,7 +256,11 @@ namespace EmailVerifyComponent
         public int Timeout
         {
             get { return _Timeout; }
-            set { _Timeout = value; }
+            set
+            {
+                _Timeout = value;
+                DirectMailer.Timeout = value * 1000;
+            }
         }
 
         /// <summary>

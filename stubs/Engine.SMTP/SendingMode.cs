@@ -1,0 +1,9 @@
+// Stands in for the maker's Engine.SMTP: the mailer's mode.
+namespace Engine.SMTP
+{
+    public enum SendingMode
+    {
+        Direct,
+        ProxyChain
+    }
+}
