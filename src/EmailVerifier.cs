@@ -159,24 +159,23 @@ namespace EmailVerifyComponent
                 task.Rcpt = EmailAddress;
                 task.Message = "";
 
-                SMTPTask tsk = task;
                 Engine.SMTP.Sender sender = new Engine.SMTP.Sender();
 
                 // The task takes its mode from the mailer, so the UseProxy value set before this
                 // call decides direct or proxy-chain sending.
                 if (this.DirectMailer.SendingMode == Engine.SMTP.SendingMode.Direct)
-                    tsk.SendingMode = Engine.SMTP.TaskSendingMode.Direct;
+                    task.SendingMode = Engine.SMTP.TaskSendingMode.Direct;
                 else
-                    tsk.SendingMode = Engine.SMTP.TaskSendingMode.ProxyChain;
+                    task.SendingMode = Engine.SMTP.TaskSendingMode.ProxyChain;
 
                 sender.Socks5List = this.DirectMailer.Socks5List;
                 sender.Timeout = this.DirectMailer.Timeout;
-                sender.smtpTask = tsk;
-                tsk.Sender = sender;
+                sender.smtpTask = task;
+                task.Sender = sender;
 
                 sender.TestSend();
 
-                return ToResult(tsk);
+                return ToResult(task);
             }
             catch (Exception ex)
             {
